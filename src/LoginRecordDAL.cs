@@ -16,7 +16,7 @@ namespace Solredex.CC.LoginService
     {
         SQLiteProvider m_SqlProvider;
 
-        public string CreateChatMessagesTable = @"CREATE TABLE LoginRecord(ID INTEGER PRIMARY KEY AUTOINCREMENT,Record BLOB)";
+        public string CreateChatMessagesTable = @"CREATE TABLE LoginRecord(ID INTEGER PRIMARY KEY AUTOINCREMENT,UserAccount TEXT,Record BLOB)";
         /// <summary>
         /// 构造函数
         /// </summary>
@@ -53,12 +53,14 @@ namespace Solredex.CC.LoginService
         public int Add(LoginRecord model)
         {
             int ID;
-            string strSql = @" insert into LoginRecord(Record) values (@data) ";
+            string strSql = @" insert into LoginRecord(UserAccount,Record) values (@UserAccount,@data);select last_insert_rowid() ";
 
             SQLiteParameter p1 = new SQLiteParameter("@data", DbType.Binary);
             p1.Value = P2PHelper.GetBinaryFormatData(model);
+            SQLiteParameter p2 = new SQLiteParameter("@UserAccount", DbType.String);
+            p2.Value = model.UserAccount;
 
-            object result = m_SqlProvider.ExecuteNonQuery(strSql, p1);
+            object result = m_SqlProvider.ExecuteScalar(strSql, p1, p2);
 
             if (!int.TryParse(result.ToString(), out ID))
                 return 0;
@@ -72,13 +74,14 @@ namespace Solredex.CC.LoginService
         /// <param name="model"></param>
         public void Update(LoginRecord model)
         {
-            string strSql = @" update LoginRecord set Record=(@data)";
+            string strSql = @" update LoginRecord set Record=(@data) where ID=@ID";
 
             SQLiteParameter p1 = new SQLiteParameter("@data", DbType.Binary);
             p1.Value = P2PHelper.GetBinaryFormatData(model);
+            SQLiteParameter p2 = new SQLiteParameter("@ID", DbType.Int32);
+            p2.Value = model.ID;
 
-
-            m_SqlProvider.ExecuteNonQuery(strSql, p1);
+            m_SqlProvider.ExecuteNonQuery(strSql, p1, p2);
         }
         /// <summary>
         /// 删除数据
@@ -144,7 +147,7 @@ namespace Solredex.CC.LoginService
             {
                 strSql = strSql + " where " + strWhere;
             }
-            strSql += @"order by ID desc";
+            strSql += @" order by ID desc";
             ObservableCollection<LoginRecord> modelList = new ObservableCollection<LoginRecord>();
             using (IDataReader dataReader = m_SqlProvider.ExecuteReader(strSql))
             {
