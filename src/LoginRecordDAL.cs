@@ -74,14 +74,16 @@ namespace Solredex.CC.LoginService
         /// <param name="model"></param>
         public void Update(LoginRecord model)
         {
-            string strSql = @" update LoginRecord set Record=(@data) where ID=@ID";
+            string strSql = @" update LoginRecord set UserAccount=@UserAccount,Record=(@data) where ID=@ID";
 
             SQLiteParameter p1 = new SQLiteParameter("@data", DbType.Binary);
             p1.Value = P2PHelper.GetBinaryFormatData(model);
             SQLiteParameter p2 = new SQLiteParameter("@ID", DbType.Int32);
             p2.Value = model.ID;
+            SQLiteParameter p3 = new SQLiteParameter("@UserAccount", DbType.String);
+            p3.Value = model.UserAccount;
 
-            m_SqlProvider.ExecuteNonQuery(strSql, p1, p2);
+            m_SqlProvider.ExecuteNonQuery(strSql, p1, p2, p3);
         }
         /// <summary>
         /// 删除数据

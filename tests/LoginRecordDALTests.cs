@@ -53,9 +53,11 @@ public class LoginRecordDALTests
         LoginRecordDAL dal = NewDAL("alice", "bob");
         LoginRecord bob = dal.GetModel(2);
         bob.UserName = "Robert";
+        bob.UserAccount = "rob";
         dal.Update(bob);
 
-        Assert.Equal("Robert", dal.GetModel(2).UserName);
+        Assert.Equal("Robert", dal.GetModel("rob").UserName);
+        Assert.Null(dal.GetModel("bob"));
         Assert.Equal(("alice", "ALICE"), (dal.GetModel(1).UserAccount, dal.GetModel(1).UserName));
     }
 
