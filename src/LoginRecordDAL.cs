@@ -143,7 +143,6 @@ namespace Solredex.CC.LoginService
         /// <returns></returns>
         public ObservableCollection<LoginRecord> GetListArray(string strWhere)
         {
-            LoginRecord model = new LoginRecord();
             string strSql = @" select ID,Record  FROM  LoginRecord ";
             if (strWhere.Trim() != "")
             {
