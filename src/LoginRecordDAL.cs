@@ -167,11 +167,11 @@ namespace Solredex.CC.LoginService
         public LoginRecord ReaderBind(IDataReader dataReader)
         {
             LoginRecord model = new LoginRecord();
-            object ojb;
-            ojb = dataReader["ID"];
-            if (ojb != null && ojb != DBNull.Value)
+            object obj;
+            obj = dataReader["ID"];
+            if (obj != null && obj != DBNull.Value)
             {
-                model.ID = int.Parse(ojb.ToString());
+                model.ID = int.Parse(obj.ToString());
             }
 
             byte[] Record = (byte[])dataReader["Record"];
